@@ -245,7 +245,7 @@ public class UpgradeManager : MonoBehaviour
 		{
 			touchpoint = Input.mousePosition;
 			touchphase = TouchPhase.Canceled;
-			if (Input.GetMouseButtonDown(0))
+			if (Input.GetMouseButton(0))
 			{
 				if (touchpoint == lasttouchpoint)
 				{
