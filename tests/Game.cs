@@ -1,5 +1,8 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.IO;
+using System.Runtime.CompilerServices;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -19,23 +22,36 @@ public class Game
 		Restart(scene);
 	}
 
-	// The program quits (the save is written) and starts again.
-	public void Restart(string scene)
+	// The game's statics as they stand before any scene ran.
+	static readonly List<KeyValuePair<FieldInfo, object>> statics = new List<KeyValuePair<FieldInfo, object>>();
+
+	static Game()
 	{
-		Host.Quit();
+		Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", Path.Combine(Path.GetTempPath(), "angryallies-" + Guid.NewGuid().ToString("N")));
 		foreach (Type type in typeof(GlobalData).Assembly.GetTypes())
 		{
 			if (type.IsGenericTypeDefinition)
 				continue;
+			RuntimeHelpers.RunClassConstructor(type.TypeHandle);
 			foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
 			{
 				if (!f.IsLiteral && !f.IsInitOnly)
-					f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+					statics.Add(new KeyValuePair<FieldInfo, object>(f, f.GetValue(null)));
 			}
 		}
+	}
+
+	// The program quits (the save is written) and starts again.
+	public void Restart(string scene)
+	{
+		Host.Quit();
+		foreach (KeyValuePair<FieldInfo, object> kv in statics)
+		{
+			kv.Key.SetValue(null, kv.Value);
+			(kv.Value as IDictionary)?.Clear();
+		}
+		PayListener.instance = new PayListener();
 		shell.Start(scene);
-		foreach (Type type in typeof(GlobalData).Assembly.GetTypes())
-			type.TypeInitializer?.Invoke(null, null);
 		UnityEngine.Random.generator = new System.Random(7);
 	}
 

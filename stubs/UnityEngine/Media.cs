@@ -68,6 +68,8 @@ namespace UnityEngine
 		public float speed = 1f;
 		public float time;
 		public float length = 1f;
+
+		public override string ToString() { return name + " at " + time.ToString("0.###") + " of " + length; }
 	}
 
 	public class Animation : Behaviour
