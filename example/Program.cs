@@ -72,6 +72,7 @@ public class Shell
 				Input.keysHeld.Add(key);
 				Frames(p.Length > 2 ? int.Parse(p[2]) : 1);
 				Input.keysHeld.Remove(key);
+				Frames(1);
 				break;
 			case "wait":
 				Frames((int)Math.Round(Number(p[1]) / Host.frameStep));
@@ -138,7 +139,7 @@ public class Shell
 				output.WriteLine("  text " + go.name + ": " + text.text.Replace("\n", "\\n"));
 			else if (texture && texture.enabled)
 				output.WriteLine("  texture " + go.name + ": " + texture.texture);
-			else if (!text && !texture)
+			else if (!text && !texture && (go.transform.parent == null || go.GetComponents(typeof(Component)).Length > 1))
 				output.WriteLine("  object " + go.name + " " + go.transform.position);
 		}
 		foreach (KeyValuePair<Rect, string> label in GUI.labels)
@@ -167,6 +168,6 @@ public class Shell
 			return "[" + string.Join(", ", array.Cast<object>().Select(Format)) + "]";
 		if (value is UnityEngine.Object o)
 			return o ? o.ToString() : "null";
-		return Convert.ToString(value, CultureInfo.InvariantCulture) ?? "null";
+		return (Convert.ToString(value, CultureInfo.InvariantCulture) ?? "null").Replace("\n", "\\n");
 	}
 }

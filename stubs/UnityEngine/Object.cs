@@ -45,7 +45,7 @@ namespace UnityEngine
 				GameObject copy = new GameObject(go.name, false);
 				copy.tag = go.tag;
 				copy.layer = go.layer;
-				copy.active = go.active;
+				copy.active = go.activeSelf;
 				map[go] = copy;
 				foreach (Component c in go.components)
 				{
@@ -108,7 +108,7 @@ namespace UnityEngine
 	{
 		public string tag = "Untagged";
 		public int layer;
-		public bool active = true;
+		bool activeFlag = true;
 		public Transform transform;
 		internal List<Component> components = new List<Component>();
 		internal bool inScene;
@@ -127,23 +127,26 @@ namespace UnityEngine
 			}
 		}
 
-		public bool activeSelf { get { return active; } }
+		// Reads whether it is live (as Unity 4 reads it); sets its own flag.
+		public bool active { get { return activeInHierarchy; } set { activeFlag = value; } }
+
+		public bool activeSelf { get { return activeFlag; } }
 
 		// Live: itself and every parent active, and not destroyed.
 		public bool activeInHierarchy
 		{
 			get
 			{
-				if (!this || !active) return false;
+				if (!this || !activeFlag) return false;
 				return transform.parent == null || transform.parent.gameObject.activeInHierarchy;
 			}
 		}
 
-		public void SetActive(bool value) { active = value; }
+		public void SetActive(bool value) { activeFlag = value; }
 
 		public void SetActiveRecursively(bool value)
 		{
-			active = value;
+			activeFlag = value;
 			foreach (Transform child in transform.children) child.gameObject.SetActiveRecursively(value);
 		}
 
