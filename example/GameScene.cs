@@ -116,6 +116,7 @@ public static partial class Scenes
 		bomb.myMoney = 30;
 		bomb.animRenderer = bomb.renderArray[0];
 		bomb.rangeDamage = new[] { 20f };
+		bomb.range = 0.8f;
 		bomb.coolDown = new float[1];
 		bomb.coolDownTime = new[] { 0.5f };
 		bomb.haveDamageSpark = false;
