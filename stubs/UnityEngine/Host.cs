@@ -21,7 +21,6 @@ namespace UnityEngine
 		public static string pendingLevel;
 		public static string sceneName = "";
 		public static float frameStep = 0.02f;
-		public static int frameCount;
 
 		internal static void Register(GameObject go)
 		{
@@ -64,7 +63,6 @@ namespace UnityEngine
 		// One frame: input, Awake/Start of new objects, Update, coroutines, LateUpdate, OnGUI, physics, destroys, then a level load.
 		public static void Step()
 		{
-			frameCount++;
 			Time.deltaTime = frameStep * Time.timeScale;
 			Time.time += Time.deltaTime;
 			Input.NextFrame();
@@ -330,7 +328,6 @@ namespace UnityEngine
 		public static void SetInt(string key, int value) { Values[key] = value; }
 		public static void SetFloat(string key, float value) { Values[key] = value; }
 		public static void SetString(string key, string value) { Values[key] = value; }
-		public static void DeleteAll() { Values.Clear(); }
 
 		public static void Save()
 		{

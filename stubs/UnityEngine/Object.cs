@@ -289,8 +289,6 @@ namespace UnityEngine
 			}
 		}
 
-		public int childCount { get { return children.Count; } }
-
 		// A child follows its parent: offset scaled by the parent's localScale, no rotation.
 		public Vector3 position
 		{
