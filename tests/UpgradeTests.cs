@@ -112,7 +112,10 @@ public class UpgradeTests
 		game.Do("click RmbUpgrade");
 		Assert.Equal("支付失败", Text("tipsText"));
 		Assert.Equal(0, PlayerPrefs.GetInt("gunUpgrade1Level0"));
-		game.Do("click tipsText", "drag gunIconZone 0 -64", "wait 1", "click unlockByRMB");
+		game.Do("click tipsText", "drag gunIconZone 0 64", "drag gunIconZone 0 64", "wait 1", "click RmbUpgradeAmmo");
+		Assert.Equal("支付失败", Text("tipsText"));
+		Assert.Equal(300, PlayerPrefs.GetInt("gunAmmo2"));
+		game.Do("click tipsText", "drag gunIconZone 0 -64", "drag gunIconZone 0 -64", "drag gunIconZone 0 -64", "wait 1", "click unlockByRMB");
 		Assert.Equal("支付失败", Text("tipsText"));
 		Assert.Equal(0, PlayerPrefs.GetInt("gunHave9"));
 		game.Do("click addGem");
