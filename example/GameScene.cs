@@ -120,7 +120,7 @@ public static partial class Scenes
 		bomb.coolDown = new float[1];
 		bomb.coolDownTime = new[] { 0.5f };
 		bomb.haveDamageSpark = false;
-		bomb.aiDisArray = new[] { new Vector2(-0.5f, 4f), new Vector2(0f, 1.2f), new Vector2(0f, 4f), new Vector2(-4f, -0.5f) };
+		bomb.aiDisArray = new[] { new Vector2(-0.5f, 4f), new Vector2(0f, 1.2f), new Vector2(0f, 4f), new Vector2(-4f, 0f) };
 		bomb.genHeight = 0.8f;
 		bomb.genHeightOffset = 0.4f;
 		return new[] { melee.gameObject, gunner.gameObject, bomb.gameObject };

@@ -64,6 +64,7 @@ public static partial class Scenes
 		m.playButSpt = m.playBut.gameObject.AddComponent<GUITextureFadeOut>();
 		m.lockBut = Tex("lockBut");
 		m.lockButSpt = m.lockBut.gameObject.AddComponent<GUITextureFadeOut>();
+		m.lockBut.gameObject.active = false;
 		m.toupgradeBut = Tex("toupgradeBut");
 		m.mapTF = Obj("map").transform;
 		m.mapPos = new Vector2[10];

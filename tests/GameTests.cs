@@ -127,7 +127,7 @@ public class GameTests
 	[Fact]
 	public void RepairAndReviveAnswerUnpaidAndReturnLoses()
 	{
-		Game game = Play();
+		Game game = Play(() => GlobalData.curMode = 2);
 		Player.UnderAttack(30f, Vector3.left, 0f);
 		game.Do("click isBtn", "click isBtn");
 		Assert.Equal("2￥耐久回复", Game.Find<GUIText>("confirm_text").text);
@@ -143,6 +143,8 @@ public class GameTests
 		Assert.Equal("0/100", Game.Find<GUIText>("playerStat").text);
 		Assert.True(Host.Find("reviveGUI").activeInHierarchy);
 		Assert.Equal(Common.IS_REVIVE_STATS, GuiManager.controlphase);
+		game.Do("wait 40");
+		Assert.False(Manager.gameOver);
 		game.Do("click reviveGUI");
 		Assert.True(Host.Find("reviveGUI").activeInHierarchy);
 		game.Do("click returnGUI");
@@ -167,6 +169,10 @@ public class GameTests
 		Assert.Equal(34, PlayerPrefs.GetInt("occupyLevel0"));
 		Assert.Equal(250, PlayerPrefs.GetInt("money"));
 		Assert.Equal(-1, PlayerPrefs.GetInt("gunAmmo0"));
+		Player.isGod = false;
+		Player.UnderAttack(1000f, Vector3.left, 0f);
+		Assert.Equal(100f, global::Player.shield);
+		Assert.Equal(21, GuiManager.controlphase);
 		game.Do("click winText", "wait 0.1");
 		Assert.Equal("■占领度\n34%", Game.Find<GUIText>("occupyInfo").text);
 	}

@@ -44,7 +44,7 @@ public class GameManager : MonoBehaviour
 
 	public virtual void Update()
 	{
-		if (gameOver)
+		if (gameOver || GuiManager.controlphase == Common.IS_REVIVE_STATS)
 			return;
 		playTime += Time.deltaTime;
 		genTimer -= Time.deltaTime;

@@ -93,7 +93,7 @@ public class Player : MonoBehaviour
 
 	public virtual void UnderAttack(float damage, Vector3 dir, float power)
 	{
-		if (isGod)
+		if (isGod || manager.gameOver)
 			return;
 		shield = Mathf.Max(shield - damage, 0f);
 		velocity += dir.normalized * power;

@@ -172,10 +172,7 @@ namespace UnityEngine
 		// Every object destroyed (OnDestroy sent), then the host builds the named scene.
 		public static void LoadScene(string level)
 		{
-			foreach (GameObject go in objects.ToArray())
-			{
-				if (go.transform.parent == null) DestroyNow(go);
-			}
+			DestroyScene();
 			objects.Clear();
 			coroutines.Clear();
 			timedDestroys.Clear();
@@ -190,10 +187,19 @@ namespace UnityEngine
 			return objects.FindLast(go => go.name == name && go.activeInHierarchy) ?? objects.FindLast(go => go.name == name);
 		}
 
-		// The host quits: the PlayerPrefs are written.
+		// The host quits: the scene is destroyed (OnDestroy sent), then the PlayerPrefs are written.
 		public static void Quit()
 		{
+			DestroyScene();
 			PlayerPrefs.Save();
+		}
+
+		static void DestroyScene()
+		{
+			foreach (GameObject go in objects.ToArray())
+			{
+				if (go.transform.parent == null) DestroyNow(go);
+			}
 		}
 
 		// A new run of the program: no objects, no time, no input, the PlayerPrefs read again.
