@@ -47,6 +47,11 @@ public class Shell
 		if (p.Length == 0)
 			return;
 		output.WriteLine("> " + line);
+		if (p.Length < (p[0] == "drag" ? 4 : new[] { "click", "key", "wait", "load", "inspect" }.Contains(p[0]) ? 2 : 1))
+		{
+			output.WriteLine("missing argument: " + line);
+			return;
+		}
 		switch (p[0])
 		{
 			case "click":

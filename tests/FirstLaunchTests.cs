@@ -25,7 +25,8 @@ public class FirstLaunchTests
 	[Fact]
 	public void TheEnglishButtonSetsAndSavesTheLanguage()
 	{
-		Game game = new Game("start").Do("click englishBut");
+		Game game = new Game("start").Do("click", "click englishBut");
+		Assert.Contains("missing argument: click", game.output.ToString());
 		Assert.Equal(0, GlobalData.langType);
 		Assert.Equal(0, PlayerPrefs.GetInt("langType"));
 		Assert.Equal("menu", Host.sceneName);

@@ -53,6 +53,12 @@ public class UpgradeTests
 		Assert.False(Host.Find("gunIcon[3].lock").activeInHierarchy);
 		game.Do("click quitBut");
 		Assert.Equal(1, PlayerPrefs.GetInt("gunHave3"));
+
+		// A gun that needs level 0 stays locked until level 0 is beaten.
+		game = Open();
+		Game.Find<UpgradeManager>("UpgradeManager").gunData[3].unlockNeed.x = 0f;
+		game.Do("drag gunIconZone 0 64", "drag gunIconZone 0 64", "drag gunIconZone 0 64", "wait 1");
+		Assert.True(Host.Find("noWeaponGroup").activeInHierarchy);
 	}
 
 	[Fact]
@@ -75,6 +81,11 @@ public class UpgradeTests
 		game.Do("click buyAmmoBut");
 		Assert.Equal(380, PlayerPrefs.GetInt("gunAmmo1"));
 		Assert.False(Host.Find("buyAmmoBut").activeInHierarchy);
+
+		// A next level with no money price hides the money button: it would buy for nothing.
+		Game.Find<UpgradeManager>("UpgradeManager").gunData[2].firstUpgradePrice[1].x = 0f;
+		game.Do("drag gunIconZone 0 64", "wait 1");
+		Assert.False(Host.Find("upgradeWithMoneyBut1").activeInHierarchy);
 	}
 
 	[Fact]

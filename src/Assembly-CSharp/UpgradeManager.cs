@@ -217,6 +217,7 @@ public class UpgradeManager : MonoBehaviour
 		{
 			notonmob = true;
 		}
+		maxBeatLevel = -1;
 		for (i = 0; i < maxLevel; i++)
 		{
 			if (PlayerPrefs.GetInt("occupyLevel" + i) >= 100)
@@ -602,6 +603,10 @@ public class UpgradeManager : MonoBehaviour
 					upgradeWithMoneyBut1.gameObject.SetActiveRecursively(true);
 					upgradeWithMoneyButText1.text = string.Empty + gunData[index].firstUpgradePrice[gunUpgrade1Level[index] + 1].x;
 				}
+				else
+				{
+					upgradeWithMoneyBut1.gameObject.SetActiveRecursively(false);
+				}
 				upgradeWithGemBut1.gameObject.SetActiveRecursively(true);
 				upgradeWithGemButText1.text = string.Empty + gunData[index].firstUpgradePrice[gunUpgrade1Level[index] + 1].y;
 			}
@@ -618,6 +623,10 @@ public class UpgradeManager : MonoBehaviour
 				{
 					upgradeWithMoneyBut2.gameObject.SetActiveRecursively(true);
 					upgradeWithMoneyButText2.text = string.Empty + gunData[index].secondUpgradePrice[gunUpgrade2Level[index] + 1].x;
+				}
+				else
+				{
+					upgradeWithMoneyBut2.gameObject.SetActiveRecursively(false);
 				}
 				upgradeWithGemBut2.gameObject.SetActiveRecursively(true);
 				upgradeWithGemButText2.text = string.Empty + gunData[index].secondUpgradePrice[gunUpgrade2Level[index] + 1].y;

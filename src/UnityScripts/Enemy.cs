@@ -267,7 +267,7 @@ public class Enemy : MonoBehaviour {
 
     public virtual IEnumerator HitByGun(float damage, Vector3 powerdir) {
         HP -= damage;
-        if (HP <= 0)
+        if (HP <= 0 && imAlive)
             Die();
 		if (haveDamageSpark)
 			CalDamageSpark();

@@ -246,13 +246,13 @@ public class LevelSelectManager : MonoBehaviour
 		}
 		else if (Input.touchCount > 0)
 		{
-			this.i = 0;
-			while (this.i < Input.touches.Length)
+			int touchIndex = 0;
+			while (touchIndex < Input.touches.Length)
 			{
-				this.touchpoint = Input.touches[this.i].position;
-				this.touchphase = Input.touches[this.i].phase;
+				this.touchpoint = Input.touches[touchIndex].position;
+				this.touchphase = Input.touches[touchIndex].phase;
 				this.dealcontrol();
-				this.i++;
+				touchIndex++;
 			}
 		}
 		this.mapTF.position = Vector2.Lerp(this.mapTF.position, this.mapPos[LevelSelectManager.curLevel], Time.deltaTime * 10f);
