@@ -56,8 +56,8 @@ public class LevelSelectTests
 		Game game = Open(() => PlayerPrefs.SetInt("occupyLevel0", 100));
 		game.Do("click levelPlusBut", "click playBut");
 		Assert.True(Live("modeBut[1]"));
-		Assert.True(SoundManager.fuckMe.musicSource.isPlaying);
-		SoundManager sound = SoundManager.fuckMe;
+		Assert.True(SoundManager.instance.musicSource.isPlaying);
+		SoundManager sound = SoundManager.instance;
 		game.Do("click modeBut[1]");
 		Assert.Equal("maingame", Host.sceneName);
 		Assert.Equal(new[] { 1, 1, 1 }, new[] { GlobalData.curLevel, GlobalData.curMode, GlobalData.levelTextureType });

@@ -29,7 +29,7 @@ public class PayAndOptionTests
 	public void OptionsSwitchSoundMusicAndLanguage()
 	{
 		Game game = new Game("option").Do("wait 0.1");
-		AudioSource music = SoundManager.fuckMe.musicSource;
+		AudioSource music = SoundManager.instance.musicSource;
 		Assert.True(music.isPlaying);
 		game.Do("click butMusic");
 		Assert.False(GlobalData.enableMusic);

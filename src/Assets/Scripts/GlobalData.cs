@@ -20,18 +20,18 @@ public static class GlobalData
 
 	public static void Play2DSound(int index)
 	{
-		if (enableSound && SoundManager.fuckMe)
-			SoundManager.fuckMe.PlaySound(index);
+		if (enableSound && SoundManager.instance)
+			SoundManager.instance.PlaySound(index);
 	}
 
 	public static void EnableMusic(bool enable)
 	{
 		enableMusic = enable;
-		if (!SoundManager.fuckMe)
+		if (!SoundManager.instance)
 			return;
 		if (enable)
-			SoundManager.fuckMe.PlayMusic(0);
+			SoundManager.instance.PlayMusic(0);
 		else
-			SoundManager.fuckMe.StopMusic();
+			SoundManager.instance.StopMusic();
 	}
 }

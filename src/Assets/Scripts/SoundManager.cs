@@ -3,7 +3,7 @@ using UnityEngine;
 // The scene's sound manager: it plays the scene's music while music is enabled, and the UI sounds.
 public class SoundManager : MonoBehaviour
 {
-	public static SoundManager fuckMe;
+	public static SoundManager instance;
 
 	public AudioSource musicSource;
 	public AudioSource soundSource;
@@ -12,7 +12,7 @@ public class SoundManager : MonoBehaviour
 
 	void Awake()
 	{
-		fuckMe = this;
+		instance = this;
 	}
 
 	void Start()

@@ -329,9 +329,9 @@ public class LevelSelectManager : MonoBehaviour
 						GlobalData.levelTextureType = this.levelData[LevelSelectManager.curLevel].levelTextureType;
 						PlayerPrefs.SetInt("LastLevel", LevelSelectManager.curLevel);
 						Application.LoadLevel("maingame");
-						if (SoundManager.fuckMe)
+						if (SoundManager.instance)
 						{
-							SoundManager.fuckMe.StopMusic();
+							SoundManager.instance.StopMusic();
 						}
 						GlobalData.Play2DSound(0);
 						return;
@@ -466,9 +466,9 @@ public class LevelSelectManager : MonoBehaviour
 						GlobalData.levelTextureType = UnityEngine.Random.Range(0, 3);
 						Application.LoadLevel("maingame");
 						GlobalData.Play2DSound(0);
-						if (SoundManager.fuckMe)
+						if (SoundManager.instance)
 						{
-							SoundManager.fuckMe.StopMusic();
+							SoundManager.instance.StopMusic();
 						}
 					}
 					return;

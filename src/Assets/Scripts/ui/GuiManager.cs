@@ -485,8 +485,8 @@ public class GuiManager : MonoBehaviour
             i += 1;
         }
         Time.timeScale = 0.3f;
-        if (SoundManager.fuckMe) {
-            SoundManager.fuckMe.PlayMusic(3);
+        if (SoundManager.instance) {
+            SoundManager.instance.PlayMusic(3);
         }
         yield return new WaitForSeconds(0.5f);
         Time.timeScale = 1;
