@@ -306,7 +306,7 @@ public class UpgradeManager : MonoBehaviour
 		if (!(foo < 1f))
 		{
 			i = (int)foo;
-			PlayerPrefs.SetFloat("ExtraGem", foo - (float)i);
+			PlayerPrefs.SetFloat("ExtraGem", foo - i);
 			gem += i;
 			PlayerPrefs.SetInt("gem", gem);
 		}
@@ -342,7 +342,7 @@ public class UpgradeManager : MonoBehaviour
 		moneyText.text = "金币:";
 		for (i = 8; i > 0; i += -1)
 		{
-			if (!(Mathf.Pow(10f, i) <= (float)money))
+			if (!(Mathf.Pow(10f, i) <= money))
 			{
 				moneyText.text = moneyText.text + "0";
 			}
@@ -351,7 +351,7 @@ public class UpgradeManager : MonoBehaviour
 		gemText.text = "宝石:";
 		for (i = 3; i > 0; i += -1)
 		{
-			if (!(Mathf.Pow(10f, i) <= (float)gem))
+			if (!(Mathf.Pow(10f, i) <= gem))
 			{
 				gemText.text = gemText.text + "0";
 			}
@@ -391,7 +391,7 @@ public class UpgradeManager : MonoBehaviour
 		}
 		if (touchphasetoint == 1)
 		{
-			if ((bool)GlobalData.adwallBut)
+			if (GlobalData.adwallBut)
 			{
 				if (GlobalData.adwallBut.enabled && isingui(GlobalData.adwallBut))
 				{
@@ -414,7 +414,7 @@ public class UpgradeManager : MonoBehaviour
 		{
 			if (lastFrameInGunIconRect)
 			{
-				iconpos += (touchpoint.y - gunIconLastPos.y) / (float)Screen.height * gunIconScrollSpeed;
+				iconpos += (touchpoint.y - gunIconLastPos.y) / Screen.height * gunIconScrollSpeed;
 				if (!(iconpos - 0.5f < gunIconScrollLength))
 				{
 					iconpos -= iconCount;
@@ -453,7 +453,7 @@ public class UpgradeManager : MonoBehaviour
 			{
 				if (!(money < gunData[gunIconSelect].firstUpgradePrice[gunUpgrade1Level[gunIconSelect] + 1].x))
 				{
-					money = (int)((float)money - gunData[gunIconSelect].firstUpgradePrice[gunUpgrade1Level[gunIconSelect] + 1].x);
+					money = (int)(money - gunData[gunIconSelect].firstUpgradePrice[gunUpgrade1Level[gunIconSelect] + 1].x);
 					gunUpgrade1Level[gunIconSelect] = gunUpgrade1Level[gunIconSelect] + 1;
 					RefleshGunInfo(gunIconSelect);
 					RefleshMoney();
@@ -469,7 +469,7 @@ public class UpgradeManager : MonoBehaviour
 			{
 				if (!(money < gunData[gunIconSelect].secondUpgradePrice[gunUpgrade2Level[gunIconSelect] + 1].x))
 				{
-					money = (int)((float)money - gunData[gunIconSelect].secondUpgradePrice[gunUpgrade2Level[gunIconSelect] + 1].x);
+					money = (int)(money - gunData[gunIconSelect].secondUpgradePrice[gunUpgrade2Level[gunIconSelect] + 1].x);
 					gunUpgrade2Level[gunIconSelect] = gunUpgrade2Level[gunIconSelect] + 1;
 					RefleshGunInfo(gunIconSelect);
 					RefleshMoney();
@@ -485,7 +485,7 @@ public class UpgradeManager : MonoBehaviour
 			{
 				if (!(gem < gunData[gunIconSelect].firstUpgradePrice[gunUpgrade1Level[gunIconSelect] + 1].y))
 				{
-					gem = (int)((float)gem - gunData[gunIconSelect].firstUpgradePrice[gunUpgrade1Level[gunIconSelect] + 1].y);
+					gem = (int)(gem - gunData[gunIconSelect].firstUpgradePrice[gunUpgrade1Level[gunIconSelect] + 1].y);
 					gunUpgrade1Level[gunIconSelect] = gunUpgrade1Level[gunIconSelect] + 1;
 					RefleshGunInfo(gunIconSelect);
 					RefleshMoney();
@@ -501,7 +501,7 @@ public class UpgradeManager : MonoBehaviour
 			{
 				if (!(gem < gunData[gunIconSelect].secondUpgradePrice[gunUpgrade2Level[gunIconSelect] + 1].y))
 				{
-					gem = (int)((float)gem - gunData[gunIconSelect].secondUpgradePrice[gunUpgrade2Level[gunIconSelect] + 1].y);
+					gem = (int)(gem - gunData[gunIconSelect].secondUpgradePrice[gunUpgrade2Level[gunIconSelect] + 1].y);
 					gunUpgrade2Level[gunIconSelect] = gunUpgrade2Level[gunIconSelect] + 1;
 					RefleshGunInfo(gunIconSelect);
 					RefleshMoney();
@@ -537,7 +537,7 @@ public class UpgradeManager : MonoBehaviour
 			{
 				if (!(gem < gunData[gunIconSelect].unlockNeed.y))
 				{
-					gem = (int)((float)gem - gunData[gunIconSelect].unlockNeed.y);
+					gem = (int)(gem - gunData[gunIconSelect].unlockNeed.y);
 					UnLockWeapon(gunIconSelect);
 					RefleshGunInfo(gunIconSelect);
 					RefleshMoney();

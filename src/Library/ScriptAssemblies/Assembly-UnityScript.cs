@@ -58,7 +58,7 @@ public class WeaponIcon : UnityEngine.MonoBehaviour
 
 		this.myAnimState.time = this.myAnimState.length * WeaponIcon.foo;
 
-		if (((bool)this.chield) && this.chield.active)
+		if (this.chield && this.chield.active)
 		{
 			this.ch_texture.color = this.this_texture.color;
 		}
@@ -66,7 +66,7 @@ public class WeaponIcon : UnityEngine.MonoBehaviour
 
 	public virtual void OnMouseDown()
 	{
-		if (((bool)this.guninfo))
+		if (this.guninfo)
 		{
 			this.guninfo.transform.active = true;
 		}
@@ -74,7 +74,7 @@ public class WeaponIcon : UnityEngine.MonoBehaviour
 
 	public virtual void OnMouseUp()
 	{
-		if (((bool)this.guninfo))
+		if (this.guninfo)
 		{
 			this.guninfo.transform.active = false;
 		}
@@ -104,7 +104,7 @@ public class WeaponPriceChangeLite : UnityEngine.MonoBehaviour
 		this.i = 1;
 		while (this.i < this.changeTarget.firstUpgradePrice.Length)
 		{
-			this.changeTarget.firstUpgradePrice[this.i] = this.startPrice + (this.addPrice * (float)this.i);
+			this.changeTarget.firstUpgradePrice[this.i] = this.startPrice + (this.addPrice * this.i);
 
 			if (this.i >= this.fromThisLevelCantUseMoney)
 			{
@@ -116,7 +116,7 @@ public class WeaponPriceChangeLite : UnityEngine.MonoBehaviour
 		this.i = 1;
 		while (this.i < this.changeTarget.secondUpgradePrice.Length)
 		{
-			this.changeTarget.secondUpgradePrice[this.i] = this.startPrice + (this.addPrice * (float)this.i);
+			this.changeTarget.secondUpgradePrice[this.i] = this.startPrice + (this.addPrice * this.i);
 
 			if (this.i >= this.fromThisLevelCantUseMoney)
 			{
