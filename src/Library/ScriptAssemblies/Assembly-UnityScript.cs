@@ -266,9 +266,7 @@ public class XML : UnityEngine.MonoBehaviour
 		this.tempData._iUser.Test4 = sc4;
 
 		System.IO.FileInfo theSourceFile = new System.IO.FileInfo(((this._FileLocation) + ("/")) + (this._FileName));
-		System.IO.StreamWriter writer = (System.IO.StreamWriter)null;
-
-		writer = theSourceFile.CreateText();
+		System.IO.StreamWriter writer = theSourceFile.CreateText();
 		this._data = this.SerializeObject(this.tempData);
 		this.i = 0;
 
@@ -357,7 +355,6 @@ public class XML : UnityEngine.MonoBehaviour
 	{
 		System.Xml.Serialization.XmlSerializer xs = new System.Xml.Serialization.XmlSerializer(typeof(UserData));
 		System.IO.MemoryStream memoryStream = new System.IO.MemoryStream(this.StringToUTF8ByteArray(pXmlizedString));
-		System.Xml.XmlTextWriter xmlTextWriter = new System.Xml.XmlTextWriter(memoryStream, System.Text.Encoding.UTF8);
 		System.Xml.XmlTextReader xmlTextReader = new System.Xml.XmlTextReader(memoryStream);
 		xmlTextReader.XmlResolver = null;
 		return xs.Deserialize(xmlTextReader);

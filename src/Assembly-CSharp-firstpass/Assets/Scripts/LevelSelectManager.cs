@@ -104,8 +104,7 @@ public class LevelSelectManager : MonoBehaviour
 	public bool isChangeActivity = false;
 	public virtual void Start()
 	{
-		string @string = PlayerPrefs.GetString("firstPlayer");
-		if (@string != "1")
+		if (PlayerPrefs.GetString("firstPlayer") != "1")
 		{
 			PlayerPrefs.SetString("firstPlayer", "1");
 			PlayerPrefs.SetInt("money", 10000);

@@ -420,10 +420,9 @@ public class GuiManager : MonoBehaviour
         }
     }
 
-    public virtual void reviveCallback(System.String str)
+    public virtual void reviveCallback(System.String status)
     {
         changeActivityfinish();
-        System.String status = str;
         if (status == "success") {
             StartCoroutine_Auto(StartRevive());
         }
