@@ -696,9 +696,9 @@ public class UpgradeManager : MonoBehaviour
 				unlockByRMB.gameObject.active = true;
 				lockText.text = unlockInfoWithoutLevel[GlobalData.langType];
 				lockText2.gameObject.active = false;
-				Vector3 position2 = unlockByRMB.transform.position;
-				position2.y = 0.18f;
-				unlockByRMB.transform.position = position2;
+				Vector3 position = unlockByRMB.transform.position;
+				position.y = 0.18f;
+				unlockByRMB.transform.position = position;
 			}
 			unlockWeaponButText.text = string.Empty + gunData[index].unlockNeed.y;
 		}

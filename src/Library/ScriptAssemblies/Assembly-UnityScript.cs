@@ -196,7 +196,7 @@ public class UserData
 [System.Serializable]
 public class XML : UnityEngine.MonoBehaviour
 {
-	private string X;
+	private string saveState;
 	private string c1;
 	private string c2;
 	private float c3;
@@ -213,7 +213,7 @@ public class XML : UnityEngine.MonoBehaviour
 
 	public XML()
 	{
-		this.X = "NONE";
+		this.saveState = "NONE";
 		this._FileName = "TestData.xml";
 		this.tempData = new UserData();
 	}
@@ -249,12 +249,12 @@ public class XML : UnityEngine.MonoBehaviour
 				this.i++;
 			}
 
-			this.X = "FSave";
+			this.saveState = "FSave";
 			this.streamWriter.Close();
 		}
 		else
 		{
-			this.X = "Saved";
+			this.saveState = "Saved";
 		}
 	}
 
@@ -276,7 +276,7 @@ public class XML : UnityEngine.MonoBehaviour
 			this.i++;
 		}
 
-		this.X = "Saved";
+		this.saveState = "Saved";
 		writer.Close();
 	}
 
@@ -322,7 +322,7 @@ public class XML : UnityEngine.MonoBehaviour
 			UnityEngine.GUI.Label(new UnityEngine.Rect(160f, 310f, 50f, 25f), this.myData[4]._iUser.Test4 + string.Empty);
 		}
 
-		UnityEngine.GUI.Label(new UnityEngine.Rect(170f, 170f, 150f, 50f), this.X + string.Empty);
+		UnityEngine.GUI.Label(new UnityEngine.Rect(170f, 170f, 150f, 50f), this.saveState + string.Empty);
 	}
 
 	public virtual string UTF8ByteArrayToString(byte[] characters)
